@@ -14,5 +14,8 @@ public class UI2DSprite : MonoBehaviour
 
 public class UISlider : MonoBehaviour
 {
-    public float value;
+    float current;
+
+    // A slider's value stays within 0 and 1.
+    public float value { get => current; set => current = Mathf.Clamp(value, 0, 1); }
 }
