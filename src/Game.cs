@@ -194,6 +194,7 @@ public class Game : MonoBehaviour
         {
             needToUpdateStairs = true;
         }
+        currentParametersWorkValue = parametersToExpGrowValues[currentSceneIndex];
     }
 
     public void CloseOpenedCongrat()

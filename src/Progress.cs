@@ -133,8 +133,7 @@ public class Progress : MonoBehaviour
 
     public void StopCoroutines()
     {
-        StopCoroutine(FadeInPrevFloor(gs.currentSceneIndex - 1));
-        StopCoroutine(FadeOutNextFloor(gs.currentSceneIndex));
-        StopCoroutine("MoveCameraToPointer");
+        // Stops the camera move and the floor fades it started.
+        StopAllCoroutines();
     }
 }

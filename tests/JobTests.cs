@@ -116,6 +116,12 @@ public class JobTests
         Assert.Equal(0.5f, Progress.Instance.floors[0].floorFaderTween.value, 2);
         Assert.Equal(6, Progress.Instance.houseCamera.localPosition.y, 2);
         Assert.Equal(0, Progress.Instance.floors[1].floorFaderTween.value, 2);
+
+        // The new age's threshold of 25 holds at once.
+        game.happy = game.hungry = game.energy = 22;
+        Click("Select", "Open2");
+        Wait(0.5f);
+        Assert.Equal(0, game.exp);
     }
 
     [Fact]

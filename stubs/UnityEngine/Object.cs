@@ -72,14 +72,9 @@ namespace UnityEngine
             return coroutine;
         }
 
-        // Both stop the running coroutines made by that iterator method.
-        public void StopCoroutine(IEnumerator routine) => Stop(c => c.routine.GetType() == routine.GetType());
-
-        public void StopCoroutine(string methodName) => Stop(c => c.routine.GetType().Name.StartsWith("<" + methodName + ">"));
-
-        void Stop(Func<Coroutine, bool> match)
+        public void StopAllCoroutines()
         {
-            foreach (var coroutine in Engine.coroutines.Where(c => c.owner == this && match(c)))
+            foreach (var coroutine in Engine.coroutines.Where(c => c.owner == this))
                 coroutine.done = true;
         }
     }
