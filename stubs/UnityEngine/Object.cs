@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's object model: Object, Component, Transform, Behaviour, MonoBehaviour
 // and Collider, with the members that the scripts call.
-using System;
 using System.Collections;
 using System.Linq;
 
