@@ -348,13 +348,13 @@ public class Game : MonoBehaviour
         // With no save, the inspector values stay.
         if (!string.IsNullOrEmpty(loadString))
         {
-            string[] array = loadString.Split('_');
-            currentSceneIndex = int.Parse(array[0]);
-            level = int.Parse(array[1]);
-            exp = int.Parse(array[2]);
-            happy = int.Parse(array[3]);
-            hungry = int.Parse(array[4]);
-            energy = int.Parse(array[5]);
+            string[] fields = loadString.Split('_');
+            currentSceneIndex = int.Parse(fields[0]);
+            level = int.Parse(fields[1]);
+            exp = int.Parse(fields[2]);
+            happy = int.Parse(fields[3]);
+            hungry = int.Parse(fields[4]);
+            energy = int.Parse(fields[5]);
         }
 
         LoadScene();

@@ -56,7 +56,7 @@ public class Progress : MonoBehaviour
         StartCoroutine(MoveCameraToPointer(cameraPointers[gs.currentSceneIndex], UpdateProgressType.NewAge));
     }
     
-    IEnumerator MoveCameraToPointer(Transform pointer, UpdateProgressType updateTime = UpdateProgressType.UpdateCurrent)
+    IEnumerator MoveCameraToPointer(Transform pointer, UpdateProgressType updateType = UpdateProgressType.UpdateCurrent)
     {
         // WaitForSeconds stalls at a time scale of 0, so time is resumed before any waits.
         Game.ResumeGame();
@@ -65,7 +65,7 @@ public class Progress : MonoBehaviour
         ToggleDragColliders(false);
 
         //quit prev floor
-        if (updateTime == UpdateProgressType.NewAge)
+        if (updateType == UpdateProgressType.NewAge)
         {
             // A new age first dims the floor left behind.
             yield return StartCoroutine(FadeInPrevFloor(gs.currentSceneIndex - 1));
@@ -77,7 +77,7 @@ public class Progress : MonoBehaviour
         cameraTween.enabled = false;
         cameraTween.ResetToBeginning();
         // set current floor
-        if (updateTime == UpdateProgressType.NewAge)
+        if (updateType == UpdateProgressType.NewAge)
         {
             yield return StartCoroutine(FadeOutNextFloor(gs.currentSceneIndex));
         }
