@@ -42,8 +42,8 @@ public class Game : MonoBehaviour
 
     void Awake()
     {
-        // A sleep timeout of -1 keeps the screen from dimming during play.
-        Instance = this; Screen.sleepTimeout = -1;
+        // Keeps the screen from dimming during play.
+        Instance = this; Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         // Runs before Start's LoadGame, so a wiped store makes the game begin from the inspector
         // defaults.

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's value types and small helpers: Vector2, Vector3, Color, Mathf,
-// Random, Screen, Debug and the inspector attributes.
+// Random, Screen, SleepTimeout, Debug and the inspector attributes.
 using System;
 using System.Globalization;
 
@@ -56,6 +56,11 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout;
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
     }
 
     public static class Debug
